@@ -40,7 +40,7 @@ public class JobTests
         var prints = scene.footPool.objects.Where(o => o.activeSelf).ToArray();
         Assert.Equal(3, prints.Length);
         Assert.All(prints, p => Assert.Equal(1f, p.transform.up.y, 3));
-        Assert.Equal(new[] { 1f, -1f, 1f }, prints.Select(p => Math.Sign(p.transform.localScale.x)).Select(s => (float)s));
+        Assert.Equal(new[] { 1, -1, 1 }, prints.Select(p => Math.Sign(p.transform.localScale.x)));
         Assert.Equal(0f, prints[0].transform.position.y, 2);
         Assert.True(FootSound(scene).isPlaying);
 
