@@ -176,7 +176,7 @@ public class O_Player : UnityEngine.MonoBehaviour
             }
             else if (!this.isNowRain && this.isNowRainCheck)
             {
-                this.OnChangeFoot(FootType.GROUND);
+                this.OnChangeFoot(this.isNowGrass ? FootType.GRASS : FootType.GROUND);
                 this.isNowRainCheck = false;
             }
             else if (this.isNowGrass && !this.isNowGrassCheck)
@@ -186,7 +186,7 @@ public class O_Player : UnityEngine.MonoBehaviour
             }
             else if (!this.isNowGrass && this.isNowGrassCheck)
             {
-                this.OnChangeFoot(FootType.GROUND);
+                this.OnChangeFoot(this.isNowRain ? FootType.RAIN : FootType.GROUND);
                 this.isNowGrassCheck = false;
             }
         }
@@ -332,6 +332,7 @@ public class O_Player : UnityEngine.MonoBehaviour
         M_SoundManager.Instance.footGroundSound.mute = false;
         M_SoundManager.Instance.footRainSound.mute = false;
         M_SoundManager.Instance.footSnowSound.mute = false;
+        M_SoundManager.Instance.footWoodSound.mute = false;
         this.colColor = new UnityEngine.Color(0.3f, 0f, 0f);
     }
 
