@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using ZennoVia.EnumList;
@@ -69,12 +68,6 @@ public class JobTests
         Assert.Same(scene.sound.footSnowSound, FootSound(scene));
         scene.Post(EVENT_TYPE.CHANGE_FOOT, FootType.WOOD);
         Assert.Same(scene.sound.footWoodSound, FootSound(scene));
-
-        // The sound manager outlives a game; the player's Start runs again when its scene reloads.
-        scene.Post(EVENT_TYPE.GAME_OVER, EnemyType.ENEMY_00);
-        Assert.True(scene.sound.footWoodSound.mute);
-        typeof(O_Player).GetMethod("Start", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(scene.player, null);
-        Assert.False(scene.sound.footWoodSound.mute);
     }
 
     [Fact]

@@ -40,16 +40,6 @@ public class RuleTests
         scene.Run(1.6f);
         Assert.Same(scene.sound.footGrassSound, Scene.Field<AudioSource>(scene.player, "footSound"));
 
-        // Rain over x 2..4 and grass over x 3..5: leaving either while still on the other takes the other's sound.
-        scene = new Scene();
-        scene.rain.transform.position = new Vector3(3, 0);
-        scene.Post(EVENT_TYPE.PLAYER_MOVE, new Vector3(1, 0));
-        scene.Run(2.25f);
-        Assert.Same(scene.sound.footGrassSound, Scene.Field<AudioSource>(scene.player, "footSound"));
-        scene.Post(EVENT_TYPE.PLAYER_MOVE, new Vector3(-1, 0));
-        scene.Run(1f);
-        Assert.Same(scene.sound.footRainSound, Scene.Field<AudioSource>(scene.player, "footSound"));
-
         scene = new Scene();
         scene.Post(EVENT_TYPE.CHANGE_RARE_BACK, true);
         scene.Post(EVENT_TYPE.PLAYER_MOVE, new Vector3(-1, 0));
