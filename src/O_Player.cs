@@ -134,13 +134,13 @@ public class O_Player : UnityEngine.MonoBehaviour
 
     private void InitEventListener()
     {
-        M_EventManager.Instance.AddListener(ZennoVia.EnumList.EVENT_TYPE.POINT_UP, new ZennoVia.EventManager.OnEvent(this.OnEvent));
-        M_EventManager.Instance.AddListener(ZennoVia.EnumList.EVENT_TYPE.PLAYER_MOVE, new ZennoVia.EventManager.OnEvent(this.OnEvent));
-        M_EventManager.Instance.AddListener(ZennoVia.EnumList.EVENT_TYPE.SWITCH_LIGHT, new ZennoVia.EventManager.OnEvent(this.OnEvent));
-        M_EventManager.Instance.AddListener(ZennoVia.EnumList.EVENT_TYPE.CHANGE_FOOT, new ZennoVia.EventManager.OnEvent(this.OnEvent));
-        M_EventManager.Instance.AddListener(ZennoVia.EnumList.EVENT_TYPE.CHANGE_RARE_BACK, new ZennoVia.EventManager.OnEvent(this.OnEvent));
-        M_EventManager.Instance.AddListener(ZennoVia.EnumList.EVENT_TYPE.GAME_CLEAR, new ZennoVia.EventManager.OnEvent(this.OnEvent));
-        M_EventManager.Instance.AddListener(ZennoVia.EnumList.EVENT_TYPE.GAME_OVER, new ZennoVia.EventManager.OnEvent(this.OnEvent));
+        M_EventManager.Instance.AddListener(ZennoVia.EnumList.EVENT_TYPE.POINT_UP, this.OnEvent);
+        M_EventManager.Instance.AddListener(ZennoVia.EnumList.EVENT_TYPE.PLAYER_MOVE, this.OnEvent);
+        M_EventManager.Instance.AddListener(ZennoVia.EnumList.EVENT_TYPE.SWITCH_LIGHT, this.OnEvent);
+        M_EventManager.Instance.AddListener(ZennoVia.EnumList.EVENT_TYPE.CHANGE_FOOT, this.OnEvent);
+        M_EventManager.Instance.AddListener(ZennoVia.EnumList.EVENT_TYPE.CHANGE_RARE_BACK, this.OnEvent);
+        M_EventManager.Instance.AddListener(ZennoVia.EnumList.EVENT_TYPE.GAME_CLEAR, this.OnEvent);
+        M_EventManager.Instance.AddListener(ZennoVia.EnumList.EVENT_TYPE.GAME_OVER, this.OnEvent);
     }
 
     private void OnGameClear()
@@ -385,7 +385,7 @@ public class O_Player : UnityEngine.MonoBehaviour
     {
         if (col.tag.Equals("Enemy1Sub"))
         {
-            M_EventManager.Instance.PostNotification(ZennoVia.EnumList.EVENT_TYPE.APPEAR_CLOWN_SUB, this, (object)false);
+            M_EventManager.Instance.PostNotification(ZennoVia.EnumList.EVENT_TYPE.APPEAR_CLOWN_SUB, this, false);
         }
     }
 
@@ -399,7 +399,7 @@ public class O_Player : UnityEngine.MonoBehaviour
             col.transform.DOShakePosition(0.3f, 3f, 5, 40f, true);
             this.isOver = true;
             this.damagePanel.SetActive(true);
-            M_EventManager.Instance.PostNotification(ZennoVia.EnumList.EVENT_TYPE.GAME_OVER, this, (object)EnemyType.ENEMY_00);
+            M_EventManager.Instance.PostNotification(ZennoVia.EnumList.EVENT_TYPE.GAME_OVER, this, EnemyType.ENEMY_00);
             // Disabling the collider prevents a second enemy from posting another GAME_OVER.
             this.thisCol.enabled = false;
             return;
@@ -410,13 +410,13 @@ public class O_Player : UnityEngine.MonoBehaviour
             col.transform.DOShakePosition(0.3f, 3f, 5, 40f, true);
             this.isOver = true;
             this.damagePanel.SetActive(true);
-            M_EventManager.Instance.PostNotification(ZennoVia.EnumList.EVENT_TYPE.GAME_OVER, this, (object)EnemyType.ENEMY_01);
+            M_EventManager.Instance.PostNotification(ZennoVia.EnumList.EVENT_TYPE.GAME_OVER, this, EnemyType.ENEMY_01);
             this.thisCol.enabled = false;
             return;
         }
         if (col.tag.Equals("Enemy1Sub"))
         {
-            M_EventManager.Instance.PostNotification(ZennoVia.EnumList.EVENT_TYPE.APPEAR_CLOWN_SUB, this, (object)true);
+            M_EventManager.Instance.PostNotification(ZennoVia.EnumList.EVENT_TYPE.APPEAR_CLOWN_SUB, this, true);
             return;
         }
         if (col.tag.Equals("Enemy2"))
@@ -425,7 +425,7 @@ public class O_Player : UnityEngine.MonoBehaviour
             col.transform.DOShakePosition(0.3f, 3f, 5, 40f, true);
             this.isOver = true;
             this.damagePanel.SetActive(true);
-            M_EventManager.Instance.PostNotification(ZennoVia.EnumList.EVENT_TYPE.GAME_OVER, this, (object)EnemyType.ENEMY_02);
+            M_EventManager.Instance.PostNotification(ZennoVia.EnumList.EVENT_TYPE.GAME_OVER, this, EnemyType.ENEMY_02);
             this.thisCol.enabled = false;
             return;
         }
@@ -435,7 +435,7 @@ public class O_Player : UnityEngine.MonoBehaviour
             col.transform.DOShakePosition(0.3f, 3f, 5, 40f, true);
             this.isOver = true;
             this.damagePanel.SetActive(true);
-            M_EventManager.Instance.PostNotification(ZennoVia.EnumList.EVENT_TYPE.GAME_OVER, this, (object)EnemyType.ENEMY_03);
+            M_EventManager.Instance.PostNotification(ZennoVia.EnumList.EVENT_TYPE.GAME_OVER, this, EnemyType.ENEMY_03);
             this.thisCol.enabled = false;
             return;
         }
@@ -450,7 +450,7 @@ public class O_Player : UnityEngine.MonoBehaviour
             col.transform.DOShakePosition(0.3f, 3f, 5, 40f, true);
             this.isOver = true;
             this.damagePanel.SetActive(true);
-            M_EventManager.Instance.PostNotification(ZennoVia.EnumList.EVENT_TYPE.GAME_OVER, this, (object)EnemyType.ENEMY_04);
+            M_EventManager.Instance.PostNotification(ZennoVia.EnumList.EVENT_TYPE.GAME_OVER, this, EnemyType.ENEMY_04);
             this.thisCol.enabled = false;
             return;
         }
@@ -468,7 +468,7 @@ public class O_Player : UnityEngine.MonoBehaviour
             this.isOver = true;
             this.damagePanel.SetActive(true);
             this.thisCol.enabled = false;
-            M_EventManager.Instance.PostNotification(ZennoVia.EnumList.EVENT_TYPE.GAME_OVER, this, (object)EnemyType.COFFIN);
+            M_EventManager.Instance.PostNotification(ZennoVia.EnumList.EVENT_TYPE.GAME_OVER, this, EnemyType.COFFIN);
         }
     }
 }
