@@ -201,9 +201,8 @@ public class O_Player : UnityEngine.MonoBehaviour
         // the player acts.
         if (this.isStart)
         {
-            UnityEngine.Vector3 normalized = (this.musicBox.position - this.trans.position).normalized;
             this.tmpDist = UnityEngine.Vector3.Distance(this.musicBox.position, this.trans.position);
-            this.tmpAngle = UnityEngine.Vector3.Angle(normalized, this.dir);
+            this.tmpAngle = UnityEngine.Vector3.Angle((this.musicBox.position - this.trans.position).normalized, this.dir);
             // Facing within distMusicBoxBigAngle while outside musicBoxDist fades toward the big
             // volume; facing away fades toward the small one; inside musicBoxDist, facing does not
             // matter.
@@ -234,9 +233,9 @@ public class O_Player : UnityEngine.MonoBehaviour
             this.isMove = true;
             if (this.footCor != null)
             {
-                base.StopCoroutine(this.footCor);
+                this.StopCoroutine(this.footCor);
             }
-            this.footCor = base.StartCoroutine(this.FootSound());
+            this.footCor = this.StartCoroutine(this.FootSound());
         }
         this.isStart = true;
         // Each check accepts a 22.5 degree cone, so the eight axes each cover 45 degrees; the
@@ -321,11 +320,11 @@ public class O_Player : UnityEngine.MonoBehaviour
     private void Start()
     {
         this.InitEventListener();
-        this.trans = base.transform;
+        this.trans = this.transform;
         // Must follow setting trans and precede the first move, because FootSound reads footSound
         // and footCoolTime.
         this.OnChangeFoot(FootType.GROUND);
-        this.playerSprite = base.transform.GetChild(0);
+        this.playerSprite = this.transform.GetChild(0);
         this.playerSpriteRenderer = this.playerSprite.GetComponent<UnityEngine.SpriteRenderer>();
         this.musicBoxScript = this.musicBox.GetComponent<O_MusicBox>();
         M_SoundManager.Instance.footGrassSound.mute = false;
@@ -378,7 +377,6 @@ public class O_Player : UnityEngine.MonoBehaviour
             // Together with the wait, this adds one extra frame per step.
             yield return null;
         }
-        yield break;
     }
 
     public void OnTriggerExit2D(UnityEngine.Collider2D col)
