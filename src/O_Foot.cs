@@ -47,12 +47,12 @@ public class O_Foot : MonoBehaviour
     {
         // Resets alpha to 0.5 instantly, since a reused footprint was left at 0 by the previous
         // fade.
-        ShortcutExtensions43.DOFade(this.spriteRenderer,0.5f, 0);
+        this.spriteRenderer.DOFade(0.5f, 0);
 
         yield return new WaitForSeconds(3f);
         // The wait below matches this 0.7 second tween, so the object is disabled only once fully
         // faded.
-        ShortcutExtensions43.DOFade(this.spriteRenderer, 0f, 0.7f);
+        this.spriteRenderer.DOFade(0f, 0.7f);
         yield return new WaitForSeconds(0.7f);
         gameObject.SetActive(false);
     }
