@@ -13,8 +13,8 @@ public class O_Foot : MonoBehaviour
 
     private void OnEnable()
     {
-        // OnEnable runs before Awake's effects only on first activation order; here Awake has
-        // already set spriteRenderer, and each reuse restarts the fade.
+        // Awake runs before the first OnEnable, so spriteRenderer is set; each reuse from the pool
+        // restarts the fade.
         StartCoroutine(this.FadeOut());
     }
 

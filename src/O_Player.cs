@@ -89,8 +89,7 @@ public class O_Player : UnityEngine.MonoBehaviour
     private UnityEngine.Coroutine footCor;
 
     /// <summary>
-    /// GAME_OVER is routed to OnGameClear on purpose of the shown code: both outcomes only mute the
-    /// current footstep sound.
+    /// GAME_OVER is routed to OnGameClear too: both outcomes only mute the current footstep sound.
     /// </summary>
     public void OnEvent(ZennoVia.EnumList.EVENT_TYPE eventType, UnityEngine.Component sender, object param = null)
     {
